@@ -376,7 +376,7 @@ namespace ZalneMex
 
                 // Send a message to the broadcast address
                 byte[] msg = Encoding.ASCII.GetBytes("X");
-                EndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 65535);
+                EndPoint remoteEP = new IPEndPoint(IPAddress.Parse(Functions.getSetting("PanoBulAdresi")), 65535);
                 udpSocket.SendTo(msg, remoteEP);
                 Console.WriteLine("Message sent to the broadcast address");
 
@@ -394,8 +394,7 @@ namespace ZalneMex
                 {
                     try
                     {
-                        udpSocket.ReceiveMessageFrom(buffer, 0, 40, ref flags,
-                            ref remoteEP, out packetInformation);
+                        udpSocket.ReceiveFrom(buffer, 0, 40, flags, ref remoteEP);
 
                         var received = ByteToString(buffer, 0, 40);
                         string resultString = "";

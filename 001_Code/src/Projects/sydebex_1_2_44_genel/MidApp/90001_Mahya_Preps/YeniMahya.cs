@@ -66,7 +66,10 @@ namespace MidApp
                 if (fullText[i] < ' ' || fullText[i] > 127)
                 {
                     if (!Functions.isSpecialChar((byte)fullText[i]))
+                    {
                         fullText = fullText.Remove(i, 1);
+                        i--;
+                    }
                 }
             }
 
