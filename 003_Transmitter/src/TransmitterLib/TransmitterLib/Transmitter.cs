@@ -39,7 +39,7 @@ namespace TransmitterLib
             port.WriteBufferSize = 1024;
             port.ReadTimeout = 500;
             port.WriteTimeout = 500;
-            port.DiscardNull = false;
+            //port.DiscardNull zaten false; Mono bu özelliği ayarlatmaz (NotImplementedException)
         }
 
         public bool openPort()
