@@ -28,7 +28,7 @@ namespace Example
         /// <summary>
         /// Metin kutusundaki yazıyı panonun byte'larına çevirir
         /// </summary>
-        private bool prepareText(ref List<byte> byteListToSend)
+        public bool prepareText(ref List<byte> byteListToSend)
         {
             Functions.LogMethod("MainForm");
             if (new DataPreparer.DataPreparer().prepareTextData(textBox, newcolorMode.TriColor, ColorLayering.Layer1, LayeringStyle.FullPWM,

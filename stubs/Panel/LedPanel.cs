@@ -23,9 +23,9 @@ namespace LedPanelStandIn
 {
     public class Frame
     {
-        public string Kind; // protocol, tekyon, startup, mahyacubuk, config, other
-        public byte[] Raw;  // the bytes of the first burst (for protocol: the 55/AA run and the startup frame)
-        public List<byte> Payload = new List<byte>(); // protocol: the packets' data; tekyon: the data before 255
+        public string Kind; // protocol, packets, tekyon, startup, mahyacubuk, config, other
+        public byte[] Raw;  // the burst's bytes (protocol: the 55/AA run and the startup frame)
+        public List<byte> Payload = new List<byte>(); // packets: the data of the packets after a protocol frame; tekyon: the data before 255
     }
 
     public class LedPanel
@@ -123,7 +123,7 @@ namespace LedPanelStandIn
             byte[] burst;
             while ((burst = readBurst(read)) != null)
             {
-                if (protocol != null) //a packet: 253, data, sum, 254 or 255
+                if (protocol != null && burst[0] == 253) //a packet: 253, data, sum, 254 or 255
                 {
                     byte sum = 0;
                     for (int i = 1; i < burst.Length - 2; i++)
@@ -134,16 +134,18 @@ namespace LedPanelStandIn
                     write(new byte[] { (byte)(ok ? 'D' : 'E') });
                     if (ok && burst[burst.Length - 1] == 255)
                     {
-                        Frames.Add(protocol);
+                        Frames.Add(new Frame { Kind = "packets", Raw = new byte[0], Payload = protocol.Payload });
                         protocol = null;
                     }
                     continue;
                 }
+                protocol = null;
                 Frame f = new Frame { Raw = burst, Kind = "other" };
                 if (burst.Length >= 28 && burst.Take(5).All(b => b == 0x55) && burst.Skip(5).Take(5).All(b => b == 0xAA))
                 {
                     f.Kind = "protocol";
                     protocol = f;
+                    Frames.Add(f);
                     write(new byte[] { (byte)'T' });
                     continue;
                 }
@@ -172,7 +174,7 @@ namespace LedPanelStandIn
             {
                 int b = read();
                 if (b == -2)
-                    return null;
+                    return burst.Count > 0 ? burst.ToArray() : null;
                 if (b == -1 && burst.Count > 0)
                     return burst.ToArray();
                 if (b >= 0)
