@@ -51,8 +51,11 @@ namespace Example
         public void sendDATAIP()
         {
             Functions.LogMethod("MainForm");
-            if (prepareText(ref ipTransmitterGUI1.byteListToSend))
-                ipTransmitterGUI1.sendWithTMD();
+            List<byte> bytes = new List<byte>();
+            if (!prepareText(ref bytes))
+                return;
+            ipTransmitterGUI1.byteListToSend = bytes;
+            ipTransmitterGUI1.sendWithTMD();
         }
 
         public void sendComplete()

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Example;
 using LedPanelStandIn;
+using Microsoft.Win32;
 using TransmitterLib;
 using Xunit;
 
@@ -173,6 +174,8 @@ public class SerialTransmitterTests : IDisposable
         {
             gui.ClosePorts();
             socat.Kill();
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey("Hardware\\DeviceMap\\SerialComm", true))
+                key.DeleteValue("\\Device\\Serial42");
         }
     }
 
