@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Example;
 using LedPanelStandIn;
@@ -30,6 +33,18 @@ public class SerialTransmitterTests : IDisposable
     {
         gui.ClosePorts();
         form.Close();
+        using (RegistryKey key = Registry.LocalMachine.OpenSubKey("Hardware\\DeviceMap\\SerialComm", true))
+            key.DeleteValue("\\Device\\Serial44", false);
+    }
+
+    [DllImport("libc")]
+    private static extern int readlink(string path, byte[] buffer, int size);
+
+    private static string linkTarget(string path)
+    {
+        byte[] buffer = new byte[256];
+        int n = readlink(path, buffer, buffer.Length);
+        return n < 0 ? null : Encoding.ASCII.GetString(buffer, 0, n);
     }
 
     private List<byte> prepared()
@@ -55,6 +70,25 @@ public class SerialTransmitterTests : IDisposable
         Assert.Equal(9600, gui.getBaudRate());
 
         gui.checkBoxAllwaysOpen.Checked = true;
+        Assert.True(gui._transmitter.isPortOpen());
+        gui.checkBoxAllwaysOpen.Checked = false;
+        Ui.Pump(() => !gui._transmitter.isPortOpen());
+
+        //açılamayan portta Bağlı Kal bırakılır; sonra doğru portta Bağlı Kal açık kalır
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey("Hardware\\DeviceMap\\SerialComm"))
+            key.SetValue("\\Device\\Serial44", "/dev/ttyS44");
+        gui.detectPorts();
+        Assert.True(gui.setPortExternally("/dev/ttyS44"));
+        using (Ui.Dialogs dialogs = new Ui.Dialogs(DialogResult.OK))
+        {
+            gui.checkBoxAllwaysOpen.Checked = true;
+            Assert.Equal(new[] { "Yanlış Seri Port : /dev/ttyS44" }, dialogs.Seen);
+        }
+        Assert.False(gui.checkBoxAllwaysOpen.Checked);
+        gui.setPortExternally("/dev/ttyS40");
+        gui.checkBoxAllwaysOpen.Checked = true;
+        Stopwatch sw = Stopwatch.StartNew();
+        Ui.Pump(() => sw.ElapsedMilliseconds > 300);
         Assert.True(gui._transmitter.isPortOpen());
         gui.checkBoxAllwaysOpen.Checked = false;
         Ui.Pump(() => !gui._transmitter.isPortOpen());
@@ -114,6 +148,33 @@ public class SerialTransmitterTests : IDisposable
         }
         expected.Add(0xFF);
         Assert.Equal(expected, send("mahyacubuk").Raw);
+
+        //yazılamayan gönderim hata verir, tamamlandı denmez
+        Process socat = LedPanel.MakePtyPair("/dev/ttyS44", "/dev/ttyS45");
+        gui.detectPorts();
+        gui.setPortExternally("/dev/ttyS44");
+        gui.checkBoxAllwaysOpen.Checked = true;
+        socat.Kill();
+        socat.WaitForExit();
+        Control log = form.logView1.Controls[0];
+        log.Text = "";
+        using (Ui.Dialogs dialogs = new Ui.Dialogs(DialogResult.OK))
+            try
+            {
+                foreach (bool mahyaCubuk in new[] { false, true })
+                {
+                    form.checkBoxMahyaCubuk.Checked = mahyaCubuk;
+                    form.checkBoxTekYon.Checked = !mahyaCubuk;
+                    Assert.True(gui.sendExternalSendSignal(true));
+                }
+                Assert.Equal(new[] { "Buffer Write Error", "Buffer Write Error" }, dialogs.Seen);
+            }
+            finally
+            {
+                gui.ClosePorts(); //kapanmayan port da hata verir
+            }
+        Application.DoEvents();
+        Assert.Equal("", log.Text);
     }
 
     [Fact]
@@ -124,6 +185,20 @@ public class SerialTransmitterTests : IDisposable
         Assert.Equal("/dev/ttyS40", gui.getSelectedCom());
         Assert.Equal(new byte[] { 254, 254, 254, 1 }, bench.NextFrame("startup").Raw.Take(4));
         Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }, bench.NextFrame("other").Raw);
+
+        //cevap vermeyen portu bulamaz ve açık bırakmaz
+        Process socat = LedPanel.MakePtyPair("/dev/ttyS44", "/dev/ttyS45");
+        try
+        {
+            ComboBox silent = new ComboBox();
+            silent.Items.Add(new KeyValuePair<string, string>("/dev/ttyS44 (Serial44)", "/dev/ttyS44"));
+            Assert.Null(gui._transmitter.detectPort(silent.Items));
+            Assert.DoesNotContain(linkTarget("/dev/ttyS44"), Directory.GetFiles("/proc/self/fd").Select(linkTarget));
+        }
+        finally
+        {
+            socat.Kill();
+        }
     }
 
     [Fact]

@@ -163,6 +163,7 @@ namespace TransmitterLib
             _simTransmitter.closePort();
             enablePortConfig();
             checkBoxAllwaysOpen.Checked = false;
+            _closePortSignal = false; //işaretin kalkması kapatma işareti verir; portlar zaten kapandı
             this.Clock1.Stop();
         }
         public int getBaudRate()

@@ -474,6 +474,7 @@ namespace TransmitterLib
                 startbytes[0] = 0xFE;
                 startbytes[1] = 0xFE;
                 startbytes[2] = 0x65;
+                bool yazildi = false;
 
                 try
                 {
@@ -499,13 +500,18 @@ namespace TransmitterLib
                     }
 
                     port.Write(new byte[] { 0xFF }, 0, 1);
+                    yazildi = true;
                 }
-                catch { }
+                catch (Exception)
+                {
+                    Functions.showUserAlert("Buffer Write Error", "Bağlantı Hatası", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
                 if (_gui.checkBoxAllwaysOpen.Checked)
                     reset();
                 else
                     _gui.setClosePortSignal(true);
-                sendComplete();
+                if (yazildi)
+                    sendComplete();
                 errorCount = 0;
             }
         }
@@ -518,6 +524,7 @@ namespace TransmitterLib
                 byte[] startbytes = new byte[0];
                 if (!noStart)
                     startbytes = getStartupProtocol(programDATA, startupbyte);
+                bool yazildi = false;
                 try
                 {
                     port.Write(startbytes, 0, startbytes.Length);
@@ -540,14 +547,18 @@ namespace TransmitterLib
                     {
                         port.Write(bytes, i, 1);
                     }
-
+                    yazildi = true;
                 }
-                catch { }
+                catch (Exception)
+                {
+                    Functions.showUserAlert("Buffer Write Error", "Bağlantı Hatası", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
                 if (_gui.checkBoxAllwaysOpen.Checked)
                     reset();
                 else
                     _gui.setClosePortSignal(true);
-                sendComplete();
+                if (yazildi)
+                    sendComplete();
                 errorCount = 0;
             }
         }
@@ -706,9 +717,9 @@ namespace TransmitterLib
             _gui.Cursor = Cursors.WaitCursor;
             foreach (object obj in oc)
             {
+                SerialPort _port1 = new SerialPort("-", 9600, Parity.None, 8, StopBits.One);
                 try
                 {
-                    SerialPort _port1 = new SerialPort("-", 9600, Parity.None, 8, StopBits.One);
                     _port1.ReadTimeout = 300;
                     _port1.WriteTimeout = 300;
 
@@ -736,7 +747,10 @@ namespace TransmitterLib
 
                     closePortDetection(_port1);
                 }
-                catch { }
+                catch
+                {
+                    closePortDetection(_port1); //cevap gelmezse ReadByte zaman aşımı verir; port açık kalmasın
+                }
             }
             System.Threading.Thread.Sleep(5000);
             _gui.Cursor = Cursors.Default;
