@@ -10,7 +10,8 @@ public class Tools
     {
 
         public string conStringRoot = @"Data Source=203.0.113.10,54868;Initial Catalog=BenimSql1;Persist Security Info=True";
-       public string conString = @"Data Source=203.0.113.10,54868;Initial Catalog=BenimSql1;Persist Security Info=True;User ID=<db-user>;Password=<db-password>";
+       //kullanıcı ve şifre kodda durmaz: programın yanındaki ayarlar.dat'ta (VeritabaniKullanici, VeritabaniSifre)
+       public string conString = @"Data Source=203.0.113.10,54868;Initial Catalog=BenimSql1;Persist Security Info=True;User ID=" + Functions.getSetting("VeritabaniKullanici") + ";Password=" + Functions.getSetting("VeritabaniSifre");
         
 
         public Dictionary<string, string[]> langs = new Dictionary<string, string[]>();
