@@ -50,6 +50,8 @@ namespace LedPanelStandIn
         /// <summary>A socat pty pair; the program's end registered as a serial port.</summary>
         public static Process MakePtyPair(string programEnd, string otherEnd)
         {
+            File.Delete(programEnd); // a link left by a killed socat may point at a pty that is now another's
+            File.Delete(otherEnd);
             Process socat = Process.Start(new ProcessStartInfo("socat", "pty,rawer,link=" + programEnd + " pty,rawer,link=" + otherEnd) { UseShellExecute = false });
             for (int i = 0; i < 50 && !(File.Exists(programEnd) && File.Exists(otherEnd)); i++)
                 Thread.Sleep(100);
