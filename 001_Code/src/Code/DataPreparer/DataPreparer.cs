@@ -342,10 +342,10 @@ namespace DataPreparer
             //buraların hepsi RGB
             int _blockRowNum = defGridHeight / _panelFormatHeightLimit;
             if (_blockRowNum == 0) _blockRowNum = 1;  //eger RGB'de 2 yerine bir yüksekliğe kodlanıyorsa eşitlemeye gerek yok, 1 olarak kabul edilir.
-            int tempGraphicsCode = (int)BitConverter.ToInt32(new byte[] { _byteListToSend[index + 1], _byteListToSend[index + 2], _byteListToSend[index + 3], _byteListToSend[index + 4] }, 0);//bu kod'a sahip olan dosyayı temp'den bul
+            int tempGraphicsCode = BitConverter.ToInt32(new byte[] { _byteListToSend[index + 1], _byteListToSend[index + 2], _byteListToSend[index + 3], _byteListToSend[index + 4] }, 0);//bu kod'a sahip olan dosyayı temp'den bul
             byte SerialNo= _byteListToSend[index + 5];
             if(SerialNo==0)
-            _layeringMode = (ColorLayering)2; //cizgilerde layer kullanılmıyor, bu seçenek kesilemi daha rahat
+            _layeringMode = ColorLayering.Layer1; //cizgilerde layer kullanılmıyor, bu seçenek kesilemi daha rahat
             _byteListToSend.RemoveAt(index);
             _byteListToSend.RemoveAt(index);
             _byteListToSend.RemoveAt(index);
@@ -394,9 +394,9 @@ namespace DataPreparer
                         {
                             _byteListToSend.Insert(index, (byte)code);
                              index++;
-                            _byteListToSend.Insert(index, (byte)bitmapWidth);
+                            _byteListToSend.Insert(index, bitmapWidth);
                              index++;
-                            _byteListToSend.Insert(index, (byte)SerialNo); //kacinci katmanda öldüğü bilgisi gönderiliyor, bir kenetleme ayarı bu.
+                            _byteListToSend.Insert(index, SerialNo); //kacinci katmanda öldüğü bilgisi gönderiliyor, bir kenetleme ayarı bu.
                             index++;
 
                             int EsikAraligi = (int)Math.Pow(2, 8 - ((int)_layeringMode - 1)); //yirmiyedörtcoğul
@@ -411,7 +411,7 @@ namespace DataPreparer
                                 case newcolorMode.TriColor:
 
                                     if (_layeringStyle == LayeringStyle.FullPWM)
-                                    bitmapToByteVerticalTriColorFullPWM(_temp, ref index, (7 - (int)((int)_layeringMode -1) + j), EsikAraligi, _blockRowNum, _byteListToSend, _panelFormatHeightLimit);
+                                    bitmapToByteVerticalTriColorFullPWM(_temp, ref index, (7 - ((int)_layeringMode -1) + j), EsikAraligi, _blockRowNum, _byteListToSend, _panelFormatHeightLimit);
                                     else if (_layeringStyle == LayeringStyle.Decimal)
                                     {
                                         bitmapToByteVerticalTriColorDecimal(_temp, ref index, (int)(j * (255.0f / (int)_layeringMode)), _blockRowNum, _byteListToSend, _panelFormatHeightLimit);

@@ -182,17 +182,17 @@ namespace MidApp
                     {
                         if (checkColorParameter(splitArray, "b", 255, 0, out b))
                         {
-                            char[] hooLarCode = new char[4];
+                            char[] colorCode = new char[4];
                             if (splitArray[0] == "hr")
-                                hooLarCode[0] = 'È';
+                                colorCode[0] = 'È';
                             else if (splitArray[0] == "zr")
-                                hooLarCode[0] = 'É';
-                            hooLarCode[1] = (char)(byte)r;
-                            hooLarCode[2] = (char)(byte)g;
-                            hooLarCode[3] = (char)(byte)b;
+                                colorCode[0] = 'É';
+                            colorCode[1] = (char)r;
+                            colorCode[2] = (char)g;
+                            colorCode[3] = (char)b;
 
 
-                            string replaceString = new string(hooLarCode);
+                            string replaceString = new string(colorCode);
                             mainString = mainString.Replace(tag, replaceString);
                             return true;
                         }
@@ -308,21 +308,15 @@ namespace MidApp
                             {
                                 if (b.GetPixel(picturerowCount, i).R >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b1 += (byte)(g << z);
+                                    b1 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                                 if (b.GetPixel(picturerowCount, i).G >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b2 += (byte)(g << z);
+                                    b2 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                                 if (b.GetPixel(picturerowCount, i).B >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b3 += (byte)(g << z);
+                                    b3 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                             }
                         }
@@ -383,15 +377,11 @@ namespace MidApp
                             {
                                 if (b.GetPixel(picturerowCount, i).R >= 90 && b.GetPixel(picturerowCount, i).G >= 90 && b.GetPixel(picturerowCount, i).B >= 90)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b2 += (byte)(g << z);
+                                    b2 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                                 else if (b.GetPixel(picturerowCount, i).R >= 100 && b.GetPixel(picturerowCount, i).G < 50 && b.GetPixel(picturerowCount, i).B < 50)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b1 += (byte)(g << z);
+                                    b1 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                             }
                         }
@@ -439,21 +429,15 @@ namespace MidApp
                             {
                                 if (b.GetPixel(picturerowCount, i).R >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b1 += (byte)(g << z);
+                                    b1 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                                 if (b.GetPixel(picturerowCount, i).G >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b2 += (byte)(g << z);
+                                    b2 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                                 if (b.GetPixel(picturerowCount, i).B >= 30)
                                 {
-                                    var z = ((8 - inStepMax % 8) % 8);
-                                    var g = (byte)1;
-                                    b3 += (byte)(g << z);
+                                    b3 += (byte)(1 << ((8 - inStepMax % 8) % 8));
                                 }
                             }
                         }
