@@ -26,7 +26,7 @@ namespace TransmitterLib
         public bool mahyacubuk;
         private bool someItemsDisabled;
         private System.Windows.Forms.Timer Clock1;
-        private Form f;
+        private Form progressForm;
         private DateTime lastPacketDate;
         private int oneTimePanelNo = -1;
         public TransmitterGUI()
@@ -65,10 +65,10 @@ namespace TransmitterLib
             if (_closePortSignal)
             {
                 ClosePorts();
-                if (f != null)
+                if (progressForm != null)
                 {
-                    f.Close();
-                    f = null;
+                    progressForm.Close();
+                    progressForm = null;
                 }
                 _closePortSignal = false;
                 return;
@@ -265,26 +265,25 @@ namespace TransmitterLib
         public void setTransmitterLang(int i)
         {
             Functions.LogMethod("TransmitterGUI");
-            Dictionary<string, string[]> d = Functions.langs;
-            foreach (KeyValuePair<string, string[]> entry in d)
+            foreach (KeyValuePair<string, string[]> entry in Functions.langs)
             {
                 Control[] items = this.Controls.Find(entry.Key, true);
                 if (items.Length > 0)
                 {
-                    items[0].Text = d[entry.Key][i];
+                    items[0].Text = entry.Value[i];
                 }
             }
         }
         public void showProgressbarExternally()
         {
-            f = new Form();
-            f.Text = "Pano Güncelleniyor...";
-            f.StartPosition = FormStartPosition.CenterParent;
-            f.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            f.Size = new Size(200, 100);
-            f.Controls.Add(sendProgressBar);
+            progressForm = new Form();
+            progressForm.Text = "Pano Güncelleniyor...";
+            progressForm.StartPosition = FormStartPosition.CenterParent;
+            progressForm.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            progressForm.Size = new Size(200, 100);
+            progressForm.Controls.Add(sendProgressBar);
             sendProgressBar.Dock = DockStyle.Fill;
-            f.ShowDialog();
+            progressForm.ShowDialog();
         }
         public bool sendExternalSendSignal(bool stayConnected, int _oneTimePanelNo = -1)
         {
@@ -351,7 +350,6 @@ namespace TransmitterLib
                 String s = rk.GetValue(portNames[i]).ToString();
                 Byte[] j = new ASCIIEncoding().GetBytes(s);
 
-                s = "";
                 for (int k = 0; k < j.Length; k++)
                 {
                     deviceNames[i] += (char)j[k];
@@ -366,7 +364,6 @@ namespace TransmitterLib
 
             for (int i = 0; i < deviceNames.Length; ++i)
             {
-                deviceNames[i].ToCharArray();
                 while (deviceNames[i][deviceNames[i].Length - 1] < '0' || deviceNames[i][deviceNames[i].Length - 1] > '9')
                     deviceNames[i] = deviceNames[i].Remove(deviceNames[i].Length - 1);
                 int j = portNames[i].LastIndexOf("\\");
@@ -462,8 +459,8 @@ namespace TransmitterLib
         }
         private void UpdateBar()
         {
-            if (sendProgressBar.Value < sendProgressBar.Maximum - 64)
-                sendProgressBar.Value += 64;
+            if (sendProgressBar.Value < sendProgressBar.Maximum - Settings.packetSize)
+                sendProgressBar.Value += Settings.packetSize;
         }
         private void ZeroBar()
         {
@@ -543,7 +540,7 @@ namespace TransmitterLib
         {
 
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonFindPort_Click(object sender, EventArgs e)
         {
 
             ComSelectionComboBox.SelectedItem = _transmitter.detectPort(this.ComSelectionComboBox.Items);

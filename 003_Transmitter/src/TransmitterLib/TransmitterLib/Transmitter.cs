@@ -282,9 +282,9 @@ namespace TransmitterLib
             Functions.LogMethod("Transmitter");
             byte[] r = new byte[19];
             DateTime date = DateTime.Now;
-            r[0] = (byte)254;                       // FE
-            r[1] = (byte)254;                       // FE
-            r[2] = (byte)254;                       // FE
+            r[0] = 254;                             // FE
+            r[1] = 254;                             // FE
+            r[2] = 254;                             // FE
             r[3] = (byte)_gui.getPanelNo();        // panelno
             r[4] = (byte)((date.Day / 10));
             r[5] = (byte)((date.Day % 10));
@@ -300,7 +300,7 @@ namespace TransmitterLib
             r[15] = (byte)((date.Minute % 10));
             r[16] = (byte)((date.Second / 10));
             r[17] = (byte)((date.Second % 10));
-            r[18] = (byte)255;
+            r[18] = 255;
             for (int i = 0; i < r.Length; i++)
             {
                 _gui._logger.SetLogText(r[i], Color.GreenYellow, LoggerId.pcOut);
@@ -313,15 +313,15 @@ namespace TransmitterLib
             Functions.LogMethod("Transmitter");
             byte[] r = new byte[19];
             DateTime date = DateTime.Now;
-            r[0] = (byte)254;                       // FE
-            r[1] = (byte)254;                       // FE
-            r[2] = (byte)254;                       // FE
+            r[0] = 254;                             // FE
+            r[1] = 254;                             // FE
+            r[2] = 254;                             // FE
             r[3] = (byte)_gui.getPanelNo();        // panelno
 
             r[4] = (byte)'D';
             r[5] = (byte)'M';
             r[6] = (byte)'H';
-            r[7] = (byte)11;
+            r[7] = 11;
 
             r[8] = (byte)((date.Year / 1000));
             r[9] = (byte)((date.Year / 100) % 10);
@@ -333,7 +333,7 @@ namespace TransmitterLib
             r[15] = (byte)((date.Minute % 10));
             r[16] = (byte)((date.Second / 10));
             r[17] = (byte)((date.Second % 10));
-            r[18] = (byte)255;
+            r[18] = 255;
             for (int i = 0; i < r.Length; i++)
             {
                 _gui._logger.SetLogText(r[i], Color.GreenYellow, LoggerId.pcOut);
@@ -723,10 +723,10 @@ namespace TransmitterLib
                     _port1.ReadTimeout = 300;
                     _port1.WriteTimeout = 300;
 
-                    openPortFOrDetection(((KeyValuePair<string, string>)obj).Value, _port1);
+                    openPortForDetection(((KeyValuePair<string, string>)obj).Value, _port1);
                     sendDetectionData(_port1);
 
-                    if (_port1.ReadByte() == (int)'T')
+                    if (_port1.ReadByte() == 'T')
                     {
                         System.Threading.Thread.Sleep(300);
                         byte[] endOfProtocol = new byte[5];
@@ -756,7 +756,7 @@ namespace TransmitterLib
             _gui.Cursor = Cursors.Default;
             return null;
         }
-        private void openPortFOrDetection(String s, SerialPort _port1)
+        private void openPortForDetection(String s, SerialPort _port1)
         {
             try
             {
@@ -795,8 +795,7 @@ namespace TransmitterLib
             System.Threading.Thread.Sleep(200);
             if (_port1.IsOpen)
             {
-                byte[] startupProtocol = new byte[0];
-                startupProtocol = getStartupProtocol(programDATA, Functions.getint("BaslangicByte"));
+                byte[] startupProtocol = getStartupProtocol(programDATA, Functions.getint("BaslangicByte"));
                 try
                 {
                     _port1.Write(startupProtocol, 0, startupProtocol.Length);
