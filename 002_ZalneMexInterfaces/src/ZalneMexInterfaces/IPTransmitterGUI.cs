@@ -116,24 +116,18 @@ namespace ZalneMex
             int beginning = 0;
             int end = 0;
             end = listBoxIP.Items.Count;
-            string paths = "";
-            for (int dd = beginning; dd < end; dd++)
-            {
-                paths = paths + "";
-            }
-            List<System.Threading.Thread> midi_thread_list;
-            List<MyThread> byte_output_list;
+            List<System.Threading.Thread> thread_list;
+            List<MyThread> myThread_list;
                
-                midi_thread_list = new List<System.Threading.Thread>();
-                byte_output_list = new List<MyThread>();
+                thread_list = new List<System.Threading.Thread>();
+                myThread_list = new List<MyThread>();
 
                 for (int ii = beginning; ii < end; ii++)
                 {
                     string name = "";
-                    string path = "";
-                    int baudrate = 0;
-                    String dataPath = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                    int dataType = 1;
+                    string ip = "";
+                    int port = 0;
+                    int panelNo = 1;
 
                     if (!onceki.Contains(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Key))
                     {
@@ -145,9 +139,9 @@ namespace ZalneMex
                             try
                             {
                                 name = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                                path = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                                baudrate = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[1]);
-                                dataType = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[2]);
+                                ip = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
+                                port = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[1]);
+                                panelNo = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[2]);
 
                             }
                             catch
@@ -163,22 +157,22 @@ namespace ZalneMex
                                 MessageBox.Show("Alıcı ismi boş!");
                             }
 
-                            else if (path == "")
+                            else if (ip == "")
                             {
                                 MessageBox.Show("IP boş!");
                             }
-                            else if (!Functions.IsAddressValid(path))
+                            else if (!Functions.IsAddressValid(ip))
                             {
                                 MessageBox.Show(name + " alıcısının IP adresi hatalı!");
                             }
                             else
                             {
 
-                                run = new MyThread(path, baudrate, name, logView1, _byteListTOSEND, _buffer18, false,programDATA, startupByte, dataType, tekYon);
+                                run = new MyThread(ip, port, name, logView1, _byteListTOSEND, _buffer18, false,programDATA, startupByte, panelNo, tekYon);
                                 Thread thread = new Thread(new ThreadStart(run.run));
                                 thread.Name = name;
-                                midi_thread_list.Add(thread);
-                                byte_output_list.Add(run);
+                                thread_list.Add(thread);
+                                myThread_list.Add(run);
                                 thread.Start();
 
                                 onceki.Add(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Key);
@@ -203,23 +197,17 @@ namespace ZalneMex
             
             td.count = end - beginning;
             td.Show();
-            string paths = "";
-            for (int dd = beginning; dd < end; dd++)
-            {
-                paths = paths + "";
-            }
-            List<System.Threading.Thread> midi_thread_list;
-            List<MyThread> byte_output_list;
-                midi_thread_list = new List<System.Threading.Thread>();
-                byte_output_list = new List<MyThread>();
+            List<System.Threading.Thread> thread_list;
+            List<MyThread> myThread_list;
+                thread_list = new List<System.Threading.Thread>();
+                myThread_list = new List<MyThread>();
 
                 for (int ii = beginning; ii < end; ii++)
                 {
                     string name = "";
-                    string path = "";
-                    int baudrate = 0;
-                    String dataPath = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                    int dataType = 1;
+                    string ip = "";
+                    int port = 0;
+                    int panelNo = 1;
 
                     if (!onceki.Contains(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Key))
                     {
@@ -232,9 +220,9 @@ namespace ZalneMex
                             try
                             {
                                 name = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                                path = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
-                                baudrate = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[1]);
-                                dataType = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[2]);
+                                ip = ((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[0];
+                                port = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[1]);
+                                panelNo = int.Parse(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Value[2]);
                             }
                             catch
                             {
@@ -251,12 +239,12 @@ namespace ZalneMex
                                 MessageBox.Show("Alıcı ismi boş!");
                             }
  
-                            else if (path == "")
+                            else if (ip == "")
                             {
                                 td.count = td.count - 1;
                                 MessageBox.Show("IP boş!");
                             }
-                            else if (!Functions.IsAddressValid(path))
+                            else if (!Functions.IsAddressValid(ip))
                             {
                                 td.count = td.count - 1;
                                 MessageBox.Show(name + " alıcısının IP adresi hatalı!");
@@ -264,13 +252,13 @@ namespace ZalneMex
                             else
                             {
 
-                                run = new MyThread(path, baudrate, name, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte, dataType, tekYon);
+                                run = new MyThread(ip, port, name, logView1, _byteListTOSEND, _buffer18, false, programDATA, startupByte, panelNo, tekYon);
                                 td.panel1.Controls.Add(run.getLabel());
                                 td.panel1.Controls.Add(run.getProgressBar());
                                 Thread thread = new Thread(new ThreadStart(run.run));
                                 thread.Name = name;
-                                midi_thread_list.Add(thread);
-                                byte_output_list.Add(run);
+                                thread_list.Add(thread);
+                                myThread_list.Add(run);
                                 thread.Start();
 
                                 onceki.Add(((KeyValuePair<String, List<String>>)listBoxIP.Items[ii]).Key);
@@ -383,9 +371,6 @@ namespace ZalneMex
                 System.Threading.Thread.Sleep(100);
 
                 byte[] buffer = new byte[1024];
-                StateObject state = new StateObject();
-                state.workSocket = udpSocket;
-                IPPacketInformation packetInformation = new IPPacketInformation();
                 SocketFlags flags = SocketFlags.None;
 
                 udpSocket.ReceiveTimeout = 2000;
@@ -400,7 +385,7 @@ namespace ZalneMex
                         string resultString = "";
                         if (parseMessage(received, out resultString))
                         {
-                            addPanel(((IPEndPoint)remoteEP).Address.ToString(), resultString, 1.ToString(), true, 0);
+                            addPanel(((IPEndPoint)remoteEP).Address.ToString(), resultString, "1", true, 0);
                         }
                     }
                     catch (Exception e)
@@ -452,10 +437,10 @@ namespace ZalneMex
 
         public void loadIPS()
         {
-            Dictionary<string, Ayar> blaa = new Dictionary<string,Ayar>();
-            Functions.loadSettings(Functions.getWorkingDirectory() + ( @"\ips.dat"), false, ref blaa);
+            Dictionary<string, Ayar> ayarlar = new Dictionary<string,Ayar>();
+            Functions.loadSettings(Functions.getWorkingDirectory() + ( @"\ips.dat"), false, ref ayarlar);
 
-            foreach (KeyValuePair<string, Ayar> kvp in blaa)
+            foreach (KeyValuePair<string, Ayar> kvp in ayarlar)
             {
                 String[] str = kvp.Value.value.Split('_');
                 List<String> ips = new List<string>();
@@ -465,13 +450,13 @@ namespace ZalneMex
 
                 index++;
                 KeyValuePair<String, List<String>> kvp2 = new KeyValuePair<String, List<String>>(ips[0] + ":" + ips[1] +":"+ips[2], ips);
-                listBoxIP.Items.Add(kvp2,(str[3] == "1")? true : false);
+                listBoxIP.Items.Add(kvp2, str[3] == "1");
                 listBoxIP.SelectedIndex = index - 1;
             }            
         }
         private void saveIPS()
         {
-            Dictionary<string, Ayar> blaa = new Dictionary<string,Ayar>();
+            Dictionary<string, Ayar> ayarlar = new Dictionary<string,Ayar>();
             for (int i = 0; i < listBoxIP.Items.Count; i++)
             {
                 if (!((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Key.StartsWith("*"))
@@ -480,7 +465,7 @@ namespace ZalneMex
                     + "_" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]
                     + "_" + ((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[2]
                     + "_" + ((listBoxIP.GetItemCheckState(i) == CheckState.Checked) ? "1" : "0");
-                    blaa.Add("ip"+((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0]+"x"
+                    ayarlar.Add("ip"+((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[0]+"x"
                         +((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[1]+"x"
                         +((KeyValuePair<string, List<string>>)listBoxIP.Items[i]).Value[2]
                         ,new Ayar(
@@ -488,7 +473,7 @@ namespace ZalneMex
                         , "string"));
                 }
             }
-            Functions.saveSettings(Functions.getWorkingDirectory()+(@"\ips.dat"),false, ref blaa);
+            Functions.saveSettings(Functions.getWorkingDirectory()+(@"\ips.dat"),false, ref ayarlar);
         }
 
         public void button2_Click_1(object sender, EventArgs e)
